@@ -556,7 +556,10 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
                             {
                                 if (andOrList[i].Equals("And"))
                                 {
+                                    // The And chain has failed: this condition is not evaluated,
+                                    // and the record stays rejected unless a later "Or" passes.
                                     validity = false;
+                                    continue;
                                 }
                                 else
                                 {
