@@ -212,6 +212,7 @@ namespace ServiceInterface.Tests
 
 			Assert.Equal(filter.RecordTimeRangeMinValue, loaded.RecordTimeRangeMinValue);
 			Assert.Equal(filter.RecordTimeRangeMaxValue, loaded.RecordTimeRangeMaxValue);
+			Assert.Equal("Id W1 ! ok", string.Join(" ", loaded.TestSetup.Value, loaded.TestTarget.Value, loaded.Flag.Value, loaded.Remarks.Value));
 			Assert.Equal(1, loaded.IterationIndexRangeMaxValue);
 			Assert.True(loaded.Preserved && loaded.NotPreserved);
 			Assert.Equal(new[] { "", "Or" }, loaded.AndOrList);
