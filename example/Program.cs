@@ -29,7 +29,7 @@ namespace Example
 
 		public static void Main()
 		{
-			// Newest first, as the program lists them: each root is followed by a record of its group.
+			// Newest first: each root is followed by a record of its group.
 			Guid link = Guid.NewGuid();
 			ITestRecord[] records = new ITestRecord[]
 			{
@@ -61,7 +61,6 @@ namespace Example
 			ITestRecord[] sorted = (ITestRecord[])records.Clone();
 			Array.Sort(sorted, new TestSetupComparer(true));
 			Print("Sorted by setup, ascending", sorted);
-
 
 			TestRecordFilterOption option = new TestRecordFilterOption(records);
 			Console.WriteLine("Setups: " + string.Join(", ", option.TestSetups));
