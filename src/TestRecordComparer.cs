@@ -213,7 +213,7 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
 
 		protected override int CompareForItem(ITestRecord a, ITestRecord b)
 		{
-			return a.Flag.CompareTo(b.Flag);
+			return String.Compare(a.Flag, b.Flag);
 		}
 
 		#endregion
@@ -234,9 +234,8 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
 
 		protected override int CompareForItem(ITestRecord a, ITestRecord b)
 		{
-			// This throws if a's Remarks is null. A null Remarks on b sorts first, as
-			// String.CompareTo ranks null below any string.
-			return a.Remarks.CompareTo(b.Remarks);
+			// String.Compare ranks a null Remarks on either side below any string.
+			return String.Compare(a.Remarks, b.Remarks);
 		}
 
 		#endregion

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using Agilent.B1500.Test.Products.ServiceInterface;
 using Xunit;
 
@@ -72,6 +73,31 @@ namespace ServiceInterface.Tests
 			comparer.Reversed = true;
 			Array.Sort(records, comparer);
 			Assert.Equal(new ITestRecord[] { null, newer, older }, records);
+		}
+
+		/// <summary>
+		/// A record of another implementation whose every member gives its type's default, so its
+		/// flag and remarks are null.
+		/// </summary>
+		public class DefaultRecord : DispatchProxy
+		{
+			protected override object Invoke(MethodInfo method, object[] args)
+			{
+				return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+			}
+		}
+
+		[Fact]
+		public void AMissingFlagOrRemarksSortsBelowAnyOnEitherSide()
+		{
+			TestRecord record = At(0);
+			record.Flag = record.Remarks = "a";
+			ITestRecord empty = DispatchProxy.Create<ITestRecord, DefaultRecord>();
+			foreach (TestRecordComparer comparer in new TestRecordComparer[] { new FlagComparer(), new RemarksComparer() })
+			{
+				Assert.True(comparer.Compare(record, empty) < 0);
+				Assert.True(comparer.Compare(empty, record) > 0);
+			}
 		}
 
 		[Fact]
