@@ -84,18 +84,16 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
         /// <param name="x">Filter source.</param>
         public TestRecordFilter(ITestRecordFilter x)
         {
-            // Range and pattern objects are cloned, but flag, remarks and all per-condition arrays
-            // are shared with the source filter.
+            // Range and pattern objects are cloned, but all per-condition arrays are shared with
+            // the source filter.
             recordTimeRange= x.RecordTimeRange.Clone();
             testSetup= x.TestSetup.Clone();
             testTarget= x.TestTarget.Clone();
             iterationIndexRange= x.IterationIndexRange.Clone();
             preserved= x.Preserved;
             notPreserved= x.NotPreserved;
-            // Shared reference: later changes to the pattern through either filter are seen by
-            // both.
-            flag= x.Flag;
-            remarks= x.Remarks;
+            flag= x.Flag.Clone();
+            remarks= x.Remarks.Clone();
             legacy = x.Legacy;
             // Arrays are shared, not copied, so replacing an element affects both filters.
             andOrList = x.AndOrList;
@@ -114,16 +112,16 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
         /// <param name="x">Filter source.</param>
         protected TestRecordFilter(TestRecordFilter x)
         {
-            // Same copy rules as the interface constructor: ranges and two patterns cloned,
-            // everything else shared.
+            // Same copy rules as the interface constructor: ranges and patterns cloned, the
+            // per-condition arrays shared.
             recordTimeRange= x.recordTimeRange.Clone();
             testSetup= x.testSetup.Clone();
             testTarget= x.testTarget.Clone();
             iterationIndexRange= x.iterationIndexRange.Clone();
             preserved= x.preserved;
             notPreserved= x.notPreserved;
-            flag= x.flag;
-            remarks= x.remarks;
+            flag= x.flag.Clone();
+            remarks= x.remarks.Clone();
             legacy = x.legacy;
             andOrList = x.andOrList;
             objectTypeList = x.objectTypeList;
