@@ -12,14 +12,6 @@ namespace ServiceInterface.Tests
 	/// </summary>
 	public class ExceptionTests
 	{
-		static TestRecord Missing()
-		{
-			TestRecord record = new TestRecord(Guid.NewGuid());
-			record.LeafTestSetup = "IdVd";
-			record.TestTarget = "W1";
-			return record;
-		}
-
 		/// <summary>
 		/// Each exception that keeps fields, with the texts that its message must carry in order.
 		/// </summary>
@@ -31,7 +23,7 @@ namespace ServiceInterface.Tests
 			yield return new object[] { new FileNameIncompatibleTestRecordFormatException("{1}", "a/b"), new[] { "{1}", "a/b" } };
 			yield return new object[] { new DuplicateOnhandSetupNameException("IdVd", "Group1"), new[] { "IdVd", "Group1" } };
 			yield return new object[] { new MissingOnhandSetupException("IdVg", "List1"), new[] { "IdVg", "List1" } };
-			yield return new object[] { new MissingTestRecordException(Missing()), new[] { Missing().ToString() } };
+			yield return new object[] { new MissingTestRecordException(TestRecordTests.Full()), new[] { TestRecordTests.Full().ToString() } };
 			yield return new object[] { new DuplicateOnhandSetupListNameException("List2"), new[] { "List2" } };
 		}
 

@@ -12,7 +12,7 @@ namespace ServiceInterface.Tests
 	/// </summary>
 	public class TestRecordTests
 	{
-		static TestRecord Full()
+		internal static TestRecord Full()
 		{
 			TestRecord record = new TestRecord(Guid.NewGuid());
 			record.LinkKey = Guid.NewGuid();
