@@ -34,7 +34,7 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
 	{
 		public SubstringPattern() {}
 		public SubstringPattern( string value ) : base( value ) {}
-		protected SubstringPattern(SubstringPattern source) : base((StringPattern)source) {}
+		protected SubstringPattern(SubstringPattern source) : base(source) {}
 
 		public override StringPattern Clone() { return new SubstringPattern(this); }
 
