@@ -100,13 +100,10 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
 			// Copies into a typed array first so LINQ can order by the selected DateTime key.
 			ITestRecord[] result= (ITestRecord[])InnerList.ToArray(typeof(ITestRecord));
 			// Newest first: a key of 10:05 sorts before one of 09:30. OrderByDescending is stable,
-			// so equal keys keep their current relative order.
-			var instance= Enumerable.OrderByDescending(result, comparer);
-			// The ordered sequence is materialised by ToArray below before the list is refilled,
-			// because clearing first and then enumerating a lazy query over the old contents is
-			// avoided here by the copy in result.
+			// so equal keys keep their current relative order. The query reads the copy in result,
+			// so the list can be cleared before it runs.
 			InnerList.Clear();
-			InnerList.AddRange(Enumerable.ToArray(instance));
+			InnerList.AddRange(Enumerable.ToArray(Enumerable.OrderByDescending(result, comparer)));
 		}
 
 		public ITestRecord[] ToArray()
