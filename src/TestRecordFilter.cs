@@ -391,11 +391,9 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
         public ITestRecord[] Filter(ITestRecord[] records)
         {
             if (records != null) {
-                TestRecordCollection x = FilterAndLink(records, new FilterMethod(this.Compliant));
-			    return x.ToArray();
+                return FilterAndLink(records, new FilterMethod(this.Compliant)).ToArray();
             } else {
-                ITestRecord[] Test = new ITestRecord[0];
-                return Test;
+                return new ITestRecord[0];
             }
         }
 
@@ -405,11 +403,9 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
 		public ITestRecord[] Link(ITestRecord[] records)
         {
             if (records != null) {
-			    TestRecordCollection x = FilterAndLink(records, new FilterMethod(PassThrough));
-			    return x.ToArray();
+                return FilterAndLink(records, new FilterMethod(PassThrough)).ToArray();
             } else {
-                ITestRecord[] Test = new ITestRecord[0];
-                return Test;
+                return new ITestRecord[0];
             }
 		}
         #endregion
