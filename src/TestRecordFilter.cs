@@ -423,7 +423,7 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
             ITestRecord lastPrimary = null;
             TestRecordCollection recentFamily = new TestRecordCollection();
             // Number of consecutive links so far in the current chain of roots.
-            int np = 0;
+            int linkCount = 0;
             for (int i = 0, n = records.Length; i < n; i++)
             {
                 ITestRecord x = records[i];
@@ -444,13 +444,13 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
                 {
                     // For example, three linked roots A, B, C: when B is seen A becomes Last, when
                     // C is seen B becomes Median, and C starts as First.
-                    if (++np == 1) lastPrimary.LinkState= TestRecordLinkStates.Last; else lastPrimary.LinkState= TestRecordLinkStates.Median;
+                    if (++linkCount == 1) lastPrimary.LinkState= TestRecordLinkStates.Last; else lastPrimary.LinkState= TestRecordLinkStates.Median;
                     x.LinkState= TestRecordLinkStates.First;
                 }
                 else
                 {
                     // A root with no link to the previous root starts a new chain.
-                    np= 0;
+                    linkCount= 0;
                     x.LinkState= TestRecordLinkStates.None;
                 }
 
