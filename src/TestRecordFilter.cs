@@ -499,7 +499,7 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
                             if (groupList[i])
                             {
                                 // OR
-                                if (andOrList[i].Equals("Or"))
+                                if (andOrList[i].Equals(TestRecordFilterOption.ANDOR_OR))
                                 {
                                     validity = false;
                                 }
@@ -518,7 +518,7 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
                             else
                             {
                                 // OR
-                                if (andOrList[i].Equals("Or"))
+                                if (andOrList[i].Equals(TestRecordFilterOption.ANDOR_OR))
                                 {
                                     // An ungrouped "Or" after a passing condition ends the
                                     // evaluation with the record accepted.
@@ -526,7 +526,7 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
                                 }
                                 else // AND
                                 {
-                                    if (andOrList[i].Equals("And"))
+                                    if (andOrList[i].Equals(TestRecordFilterOption.ANDOR_AND))
                                     {
                                         validity = true;
                                     }
@@ -548,7 +548,7 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
                             }
                             else
                             {
-                                if (andOrList[i].Equals("And"))
+                                if (andOrList[i].Equals(TestRecordFilterOption.ANDOR_AND))
                                 {
                                     // The And chain has failed: this condition is not evaluated,
                                     // and the record stays rejected unless a later "Or" passes.
