@@ -372,8 +372,8 @@ namespace Agilent.B1500.Test.Products.ServiceInterface
 
         private TestRecordCollection BundleScoping(ITestRecord[] axes, Scopes scope)
         {
-            // The selection is processed in record time order, so earlier roots add their groups
-            // first.
+            // The selection is processed newest first by record time, so later roots add their
+            // groups first.
             TestRecordCollection bundle = new TestRecordCollection(axes.Length);
             TestRecordCollection ordered = new TestRecordCollection(axes);
             ordered.Sort(delegate(ITestRecord record) { return record.RecordTime; });
